@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ComingFromBottleScanFalse : MonoBehaviour
+{
+	public bool ComingFromBottleScan;
+	void Start ()
+	{
+		PPref.ComingFromBottleScan = ComingFromBottleScan;
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ForcePosition : MonoBehaviour
+{
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

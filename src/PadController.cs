@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour, because Start and Update are both empty.
+/// </summary>
+public class PadController : MonoBehaviour {
+
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

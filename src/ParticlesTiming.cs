@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ParticlesTiming : MonoBehaviour {
+
+    void Start () {
+        
+    }
+}
