@@ -9,6 +9,8 @@ public class MapCharacterPanelController : MonoBehaviour {
 	public float FinalWidth = 920;
 	[HideInInspector]
 	public bool Opened;
+	[HideInInspector]
+	public bool NoInteractable;
 
 	private float _initWidth;
 	private float _initHeight;
@@ -26,6 +28,7 @@ public class MapCharacterPanelController : MonoBehaviour {
 	/// Start-time value both ways.
 	/// </summary>
 	public void ChangeState(){
+		if(NoInteractable) return;
 		if(!Opened){
 			Opened = true;
 			// The getter reads the current width, so toggling mid-animation continues from where

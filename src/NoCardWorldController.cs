@@ -33,7 +33,7 @@ public class NoCardWorldController : MonoBehaviour {
    
 
     public UnityEngine.UI.GraphicRaycaster MapCanvasRaycaster;
-    public UnrollCharacterPanel CharacterStatus;
+    public MapCharacterPanelController CharacterStatus;
     /// <summary>
     /// Runs as a coroutine so that GameBeated is cleared one second after the map opens.
     /// </summary>
