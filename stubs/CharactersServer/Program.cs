@@ -11,13 +11,8 @@ using System.Threading.Tasks;
 
 public sealed class CharactersServer : IDisposable
 {
-    // Status names in the order of the reply, and the other spellings of a character= value.
+    // Status names in the order of the reply; Connect sends a character= value in lower case, as it reads these names.
     public static readonly string[] Names = { "ac", "ti", "mel", "chupper", "floff", "lordfear", "mrsha" };
-    private static readonly Dictionary<string, string> aliases = new Dictionary<string, string>
-    {
-        { "ac1", "ac" }, { "ti1", "ti" }, { "mel1", "mel" }, { "mrha", "mrsha" }, { "ha", "mrsha" },
-        { "chuper", "chupper" }, { "chopper", "chupper" }, { "flof", "floff" }, { "fluff", "floff" }
-    };
 
     private readonly TcpListener listener;
     private readonly Dictionary<string, HashSet<string>> unlocked = new Dictionary<string, HashSet<string>>();
@@ -68,12 +63,7 @@ public sealed class CharactersServer : IDisposable
         q.TryGetValue("key", out key);
         if (q.TryGetValue("action", out action) && action.ToLowerInvariant() == "unlock" && q.TryGetValue("character", out character))
         {
-            string c = new string(character.ToLowerInvariant().Where(char.IsLetterOrDigit).ToArray());
-            string alias;
-            if (aliases.TryGetValue(c, out alias))
-            {
-                c = alias;
-            }
+            string c = character;
             if (Names.Contains(c))
             {
                 lock (unlocked)

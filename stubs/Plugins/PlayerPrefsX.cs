@@ -4,9 +4,9 @@ using UnityEngine;
 
 public static class PlayerPrefsX
 {
-    public static bool GetBool(string key, bool defaultValue = false)
+    public static bool GetBool(string key)
     {
-        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetInt(key) != 0 : defaultValue;
+        return PlayerPrefs.GetInt(key) != 0;
     }
 
     public static bool SetBool(string key, bool value)
