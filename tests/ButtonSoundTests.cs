@@ -8,7 +8,6 @@ public class ButtonSoundTests : GameTest
     [Fact]
     public void PressPlaysSoundsAndSweepsOnlyWhileInteractable()
     {
-        AudioSource.Played.Clear();
         var clip = (AudioClip)Resources.Load("Sounds/Announcer/Italian/FINALBATALLA1");
         RectTransform effect = null;
         var button = Host.Build(() =>

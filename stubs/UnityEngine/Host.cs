@@ -30,7 +30,7 @@ namespace UnityEngine
         {
             Engine.Reset();
             scenes.Clear(); prefabMakers.Clear(); prefabs.Clear(); Pending.Clear();
-            LoadedLevels.Clear(); OpenedUrls.Clear(); Exceptions.Clear(); Debug.Logs.Clear();
+            LoadedLevels.Clear(); OpenedUrls.Clear(); Exceptions.Clear(); Debug.Logs.Clear(); AudioSource.Played.Clear();
             QuitRequested = false;
             Time.time = Time.unscaledTime = Time.timeSinceLevelLoad = 0; Time.timeScale = 1; Time.frameCount = 0;
             Application.loadedLevelName = "";
