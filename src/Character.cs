@@ -160,12 +160,11 @@ public static class Character
     }
 
     /// <summary>
-    /// The key uses the corrected name as returned, without lowercasing, while
-    /// Selected.NightModeUnlocked reads a lowercased key.
+    /// The key uses the corrected name lowercased, as Selected.NightModeUnlocked reads it.
     /// </summary>
     public static bool UnlockNightMode(string name)
     {
-        name = NameCorrector(name);
+        name = NameCorrector(name).ToLower();
         Debug.Log("<color=white> Night Mode Unlocked for <" + name + "> Character!");
         return PlayerPrefsX.SetBool(name + "NightMode", true);
     }
