@@ -16,7 +16,7 @@ public class FrameEffectsTests : GameTest
         Host.Build(() =>
         {
             coin = new GameObject("Coin").AddComponent<CoinRotation>().transform;
-            coin.GetComponent<CoinRotation>().enable = true;
+            coin.gameObject.AddComponent<MeshRenderer>();
             still = new GameObject("Coin2").AddComponent<CoinRotation>().transform;
             var enemy = new GameObject("Enemy").AddComponent<Enemys>();
             enemy.enemyTexture = frames;
@@ -32,7 +32,7 @@ public class FrameEffectsTests : GameTest
             yaws.Add((int)weapon.eulerAngles.y);
         }
         Assert.Equal(coins + 2, CoinRotation.totalCoinCount);
-        Assert.Equal(90f, coin.eulerAngles.z, 1);
+        Assert.Equal(260f / 3, coin.eulerAngles.z, 1);
         Assert.Equal(Quaternion.identity, still.rotation);
         Assert.Equal(new[] { 0, 1, 1, 2, 0, 1, 1, 2 }, shown.Take(8));
         Assert.True(yaws.Count > 10);

@@ -47,7 +47,8 @@ namespace DG.Tweening
 
         internal void Tick(float dt)
         {
-            if ((object)target != null && target == null)
+            var c = target as Component;
+            if ((object)target != null && (target == null || (object)c != null && c.gameObject == null))
             {
                 dead = true;
                 return;
@@ -55,7 +56,7 @@ namespace DG.Tweening
             elapsed += dt;
             if (loops < 0 && dur > 0)
                 elapsed %= 2 * dur;
-            bool done = elapsed >= Full;
+            bool done = elapsed >= Full - 1e-4f;
             Goto(done ? Full : elapsed);
             if (done)
             {

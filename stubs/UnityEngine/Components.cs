@@ -264,9 +264,19 @@ namespace UnityEngine
         public Material(Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
     }
 
+    // Drawn while enabled in an active object: becoming so or ceasing to be sends OnBecameVisible or OnBecameInvisible.
     public class Renderer : Component
     {
         public bool enabled = true;
+        [NonSerialized] bool shown;
+        public bool isVisible { get { return shown; } }
+        internal void CheckVisible()
+        {
+            bool now = enabled && gameObject.activeInHierarchy;
+            if (now == shown) return;
+            shown = now;
+            Messages.Call(gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+        }
         public Material material;
         public Material sharedMaterial { get { return material; } set { material = value; } }
         public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }

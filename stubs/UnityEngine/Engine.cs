@@ -107,7 +107,7 @@ namespace UnityEngine
                 go.transform.parentT?.children.Remove(go.transform);
                 go.transform.parentT = null;
                 Objects.Remove(go);
-                go.destroyed = true;
+                go.destroyed = go.transform.destroyed = true;
             }
             else if (obj is Transform t) DestroyNow(t.gameObject);
             else if (obj is Component c)
@@ -173,6 +173,7 @@ namespace UnityEngine
             foreach (IEngineUpdate u in Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<IEngineUpdate>()).ToList())
                 u.EngineUpdate();
             Message("LateUpdate");
+            foreach (Renderer r in Objects.SelectMany(g => g.components.OfType<Renderer>()).ToList()) r.CheckVisible();
             RunCoroutines(Phase.EndOfFrame);
 
             foreach (var d in destroyPending.ToList())
