@@ -145,6 +145,7 @@ public class BrindisController : MonoBehaviour {
         // This unlocks whichever character is selected now, normally the one last shown by
         // FrameChanger.
         Character.Selected.Unlocked = true;
+        PPref.BrindisCharacter = Character.Selected.Name;
 
         // The loop hides the black frame of every unlocked character and stores the free unlock in
         // PPref.
@@ -155,7 +156,6 @@ public class BrindisController : MonoBehaviour {
                 BlackFrames[i].SetActive(false);
                 _unlocked = true;
                 PPref.BrindisUsed = true;
-                PPref.BrindisCharacter = Character.Selected.Name;
 
                 StartCoroutine(Close(2f));
             }

@@ -464,8 +464,8 @@ public class WorldManager : MonoBehaviour
         if (PPref.MobileVersion)
             offset = -150;
 
-        // The outer loop only visits stops 0 to 5, and index restarts at 0 for each stop.
-        for (int i = 0; i < 6; i++)
+        // The outer loop visits every stop, and index restarts at 0 for each stop.
+        for (int i = 0; i < Positions.Length; i++)
         {
             for(int j = 0; j < 6; j ++)
             {
