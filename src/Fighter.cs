@@ -79,7 +79,7 @@ public class Fighter : MonoBehaviour {
             }
         }
 
-        FlurryAndroid.logEvent("StartBattle");        
+        FlurryAndroid.logEvent("StartBattle", true);        
     }
 
     public void AdjustPlayers() {

@@ -15,7 +15,6 @@ public class AnalyticsTests : GameTest
     [Fact]
     public void OneSessionPerRunAndButtonEvents()
     {
-        FlurryAndroid.Reset();
         typeof(Flurry).GetField("firstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true); // a new run
         PPref.Language = "Hungarian";
         Host.Build(() => { var m = new GameObject("Music") { tag = "Music" }; m.AddComponent<AudioSource>(); m.AddComponent<Music>(); });

@@ -48,6 +48,7 @@ public class BattleTests : GameTest
         Assert.Equal("Escenario5(Clone)", f.escenario3D.transform.GetChild(0).name);
         Assert.Same(p1.anim.transform, Camera.main.GetComponent<SmoothCamera>().target);
         Assert.True(arm.battleAccesScreen.activeSelf);
+        Assert.Contains("StartBattle", FlurryAndroid.OpenTimedEvents);
         UICombatManager ui = f.UICombatMgr;
         Assert.Equal("TI", ui.p1Name.text);
         int texts = 0;
@@ -71,6 +72,7 @@ public class BattleTests : GameTest
         Assert.Equal(1, Character.Selected.MapPosition);
         Assert.True(Character.Selected.Unlocked);
         Assert.Equal("YouWin", Application.loadedLevelName);
+        Assert.DoesNotContain("StartBattle", FlurryAndroid.OpenTimedEvents);
         Assert.Empty(Host.Exceptions);
     }
 

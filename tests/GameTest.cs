@@ -7,7 +7,7 @@ using Xunit;
 // Every test starts from an empty stand-in: no objects, scenes or prefabs, time at 0 and a clean PlayerPrefs folder.
 public abstract class GameTest : IDisposable
 {
-    protected GameTest() { Host.Reset(); }
+    protected GameTest() { Host.Reset(); FlurryAndroid.Reset(); }
 
     public void Dispose() { Host.Reset(); }
 

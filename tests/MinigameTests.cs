@@ -24,7 +24,6 @@ public class MinigameTests : GameTest
     [Fact]
     public void ChoiceLoadsMinigameAndRankingKeepsTopFive()
     {
-        FlurryAndroid.Reset();
         Host.RegisterScene("Minigame", () => new GameObject("Flurry").AddComponent<FlurryMinigameTimeEvent>());
         var select = Host.Build(() =>
         {

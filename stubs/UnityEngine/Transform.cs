@@ -12,7 +12,17 @@ namespace UnityEngine
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
+        Quaternion localRotationValue = Quaternion.identity;
+        // Kept normalised, as Unity keeps a transform's rotation.
+        public Quaternion localRotation
+        {
+            get { return localRotationValue; }
+            set
+            {
+                float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+                localRotationValue = m > 1e-6f ? new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m) : Quaternion.identity;
+            }
+        }
         public Vector3 localScale { get; set; } = Vector3.one;
 
         internal void CopyFrom(Transform t)
