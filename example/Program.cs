@@ -176,6 +176,12 @@ public static class Program
     public static void Main(string[] args)
     {
         Host.SetDataFolders(null, null);
+        string[] heroes = new DBCards().buenos_cartas.Select(c => c.nombre).ToArray();
+        if (args.Length > 0 && !heroes.Contains(Character.NameCorrector(args[0]), StringComparer.OrdinalIgnoreCase))
+        {
+            Console.WriteLine("No fighter named " + args[0] + "; fight with one of: " + string.Join(", ", heroes));
+            Environment.Exit(1);
+        }
         if (args.Length > 0) Character.Select(args[0]);
         else if (Character.Selected.Name == "") Character.Select("Ac");
         Battles3dScene.Register();

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -45,22 +46,31 @@ public class LanguageTests : GameTest
         Assert.Equal("CzechRepublic", PPref.Localation);
         Assert.Equal("KOLO", LanguageManager.GetText("ROUND"));
 
-        // Every language's file parses (a repeated key would throw) and translates the looked-up keys.
-        foreach (PPref.Languages l in Enum.GetValues(typeof(PPref.Languages)))
-        {
-            Assert.True(LanguageManager.LoadLanguage(l.ToString()));
-            Assert.NotEqual("ROUND", LanguageManager.GetText("ROUND"));
-            Assert.NotEqual("MALAKTIC13", LanguageManager.GetText("MALAKTIC13"));
-        }
+        // Every language's file, named or numbered, parses (a repeated key would throw) and translates the looked-up keys.
+        foreach (string l in Enum.GetNames(typeof(PPref.Languages)).Concat(new[] { "French", "Germany Swe", "Flemish" }))
+            Assert.True(LanguageManager.LoadLanguage(l) && LanguageManager.GetText("MALAKTIC13") != "MALAKTIC13", l);
+        for (int n = 0; n <= 5; n++)
+            Assert.True(LanguageManager.LoadLanguage(n) && LanguageManager.GetText("MALAKTIC13") != "MALAKTIC13", "" + n);
+        Assert.True(LanguageManager.LoadLanguage(4));
+        Assert.Equal("RONDA", LanguageManager.GetText("ROUND"));
 
-        // No file name drops the table; numbers name files not shipped here; then keys come back as they are.
-        Assert.False(LanguageManager.LoadLanguage((string)null));
-        Assert.False(LanguageManager.LoadLanguage(5));
-        Assert.Contains(Debug.Logs, m => m.type == LogType.Error && m.message.Contains("Languages/English file not found"));
+        // A missing file or a number past 5 loads nothing; no file name drops the table; then keys come back as they are.
+        Assert.False(LanguageManager.LoadLanguage("Klingon"));
+        Assert.Contains(Debug.Logs, m => m.type == LogType.Error && m.message.Contains("Languages/Klingon file not found"));
         Assert.False(LanguageManager.LoadLanguage(9));
+        Assert.Equal("RONDA", LanguageManager.GetText("ROUND"));
+        Assert.False(LanguageManager.LoadLanguage((string)null));
         Assert.Equal("ROUND", LanguageManager.GetText("ROUND"));
 
         LoadingScene();
+        Text rank = null;
+        Host.RegisterScene("Menu", () =>
+        {
+            new GameObject("Language").AddComponent<LanguageController>();
+            var n = new GameObject("Rank", typeof(RectTransform));
+            rank = n.AddComponent<Text>();
+            var c = n.AddComponent<CharacterNamePlusNumber>(); c.TextToTraduce = "Professional"; c.Number = 7;
+        });
         Text button = null, title = null;
         var screen = Host.Build(() =>
         {
@@ -77,11 +87,18 @@ public class LanguageTests : GameTest
         Assert.Equal("Germany Swe", PPref.Language);
         Assert.True(PPref.LanguageSelected);
         Assert.True(Host.Run(3, () => Application.loadedLevelName == "Menu"));
+        Host.Step();
+        Assert.Equal("PROFI 7", rank.text);
+
+        // Button 0 is French wherever the screen is.
+        Host.Build(() => new GameObject("LanguageScreen").AddComponent<LanguageScreenController>()).LanguageSelect(0);
+        Assert.True(Host.Run(3, () => Application.loadedLevelName == "Menu" && rank.text == "PROFESSIONNEL 7"));
 
         new GameObject("Test").AddComponent<LanguageTestController>().SelectLanguage("Slovak");
-        Host.Step();
+        Host.Step(); Host.Step();
         Assert.Equal("Slovak", PPref.Language);
-        Assert.Equal(new[] { "Loading", "Menu", "Menu" }, Host.LoadedLevels);
+        Assert.Equal("PROFESIONÁL 7", rank.text);
+        Assert.Equal(new[] { "Loading", "Menu", "Loading", "Menu", "Menu" }, Host.LoadedLevels);
         Assert.Empty(Host.Exceptions);
     }
 

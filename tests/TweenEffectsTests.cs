@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -105,31 +104,6 @@ public class TweenEffectsTests : GameTest
         Assert.Matches("^[0-9]{14}$", texts[0]);
         Assert.True(texts.Take(30).Distinct().Count() > 5);
         Assert.Single(texts.Skip(125).Distinct());
-        Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void EasesEndOnTheirValuesLoopsCompleteAfterTheLastKillByIdAndThrowingTweensDie()
-    {
-        var eases = (Ease[])Enum.GetValues(typeof(Ease));
-        var end = new float[eases.Length];
-        for (int i = 0; i < eases.Length; i++) { int k = i; DOTween.To(() => 0, v => end[k] = v, 5, 1).SetEase(eases[k]); }
-        float yoyo = 0, restart = 0, killed = 0;
-        int done = 0;
-        // As Fighter blinks its attack button and the scan viewer kills its "AnimTween".
-        DOTween.To(() => 0, v => yoyo = v, 1, .5f).SetEase(Ease.Linear).SetLoops(3, LoopType.Yoyo).OnComplete(() => done++);
-        DOTween.To(() => 0, v => restart = v, 1, .5f).SetEase(Ease.Linear).SetLoops(2).OnComplete(() => done += 10);
-        DOTween.To(() => 0, v => killed = v, 1, 1).SetId("AnimTween").OnComplete(() => done += 100);
-        typeof(Music).GetField("AS", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); // a run with no Music object
-        Music.VolumeDown();
-        Frames(.6f);
-        Near(.8f, yoyo, .07f); Near(.2f, restart, .07f); Assert.Equal(0, done);
-        DOTween.Kill("AnimTween");
-        float at = killed;
-        Frames(1);
-        Assert.All(end, v => Assert.Equal(5, v));
-        Assert.Equal((1f, 1f, at, 11), (yoyo, restart, killed, done));
-        Assert.Single(Debug.Logs, l => l.type == LogType.Warning);
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -75,7 +75,8 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
         public Type type;
-        public float fillAmount = 1f;
+        float fill = 1f;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
         public bool fillClockwise = true;
         public bool preserveAspect;
         public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
