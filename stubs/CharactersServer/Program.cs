@@ -60,20 +60,18 @@ public sealed class CharactersServer : IDisposable
             q[Decode(kv[0])] = kv.Length > 1 ? Decode(kv[1]) : "";
         }
         string key, action, character;
-        q.TryGetValue("key", out key);
-        if (q.TryGetValue("action", out action) && action.ToLowerInvariant() == "unlock" && q.TryGetValue("character", out character))
+        key = q.TryGetValue("key", out key) ? key : "";
+        if (q.TryGetValue("action", out action) && action.ToLowerInvariant() == "unlock" && q.TryGetValue("character", out character)
+            && Names.Contains(character))
         {
-            string c = character;
-            if (Names.Contains(c))
+            lock (unlocked)
             {
-                lock (unlocked)
+                HashSet<string> set;
+                if (!unlocked.TryGetValue(key, out set))
                 {
-                    if (!unlocked.ContainsKey(key ?? ""))
-                    {
-                        unlocked[key ?? ""] = new HashSet<string>();
-                    }
-                    unlocked[key ?? ""].Add(c);
+                    unlocked[key] = set = new HashSet<string>();
                 }
+                set.Add(character);
             }
         }
         return Status(key);

@@ -71,7 +71,7 @@ namespace UnityEngine
             if (value == null) return null;
             if (value is Object o) return map.TryGetValue(o, out Object m) ? m : o;
             Type vt = value.GetType();
-            if (vt.IsPrimitive || vt.IsEnum || value is string || vt.IsValueType) return value;
+            if (vt.IsValueType || value is string) return value;
             if (value is Array a)
             {
                 Array copy = Array.CreateInstance(vt.GetElementType(), a.Length);

@@ -222,8 +222,8 @@ namespace UnityEngine
                     bool overlap = Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
                     if (!overlap) { touching.Remove((a, b)); continue; }
                     if (!touching.Add((a, b))) continue;
-                    Messages.Call(a.gameObject, "OnTriggerEnter", b, true);
-                    if (!b.destroyed && !a.destroyed) Messages.Call(b.gameObject, "OnTriggerEnter", a, true);
+                    Messages.Call(a.gameObject, "OnTriggerEnter", b);
+                    if (!b.destroyed && !a.destroyed) Messages.Call(b.gameObject, "OnTriggerEnter", a);
                 }
         }
     }
@@ -275,7 +275,7 @@ namespace UnityEngine
             bool now = enabled && gameObject.activeInHierarchy;
             if (now == shown) return;
             shown = now;
-            Messages.Call(gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null, false);
+            Messages.Call(gameObject, now ? "OnBecameVisible" : "OnBecameInvisible", null);
         }
         public Material material;
         public Material sharedMaterial { get { return material; } set { material = value; } }

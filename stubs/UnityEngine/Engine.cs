@@ -133,7 +133,7 @@ namespace UnityEngine
 
         static void Message(string name)
         {
-            foreach (MonoBehaviour b in Live()) if (b.enabled && b.started && !b.destroyed) Messages.Invoke(b, name);
+            foreach (MonoBehaviour b in Live()) if (b.enabled && b.started) Messages.Invoke(b, name);
         }
 
         static void RunCoroutines(Phase phase)
@@ -153,7 +153,7 @@ namespace UnityEngine
             Time.frameCount++;
 
             foreach (MonoBehaviour b in Live())
-                if (b.enabled && !b.started && !b.destroyed && b.go.activeInHierarchy)
+                if (b.enabled && !b.started)
                 {
                     b.started = true;
                     Messages.Invoke(b, "Start");
@@ -194,7 +194,7 @@ namespace UnityEngine
             Action builder = Host.SceneBuilder(level);
             if (builder != null) Build(builder);
             foreach (GameObject go in Objects.Where(g => g.keepOnLoad).ToList())
-                Messages.Call(go, "OnLevelWasLoaded", Application.loadedLevel, true);
+                Messages.Call(go, "OnLevelWasLoaded", Application.loadedLevel);
         }
 
         internal static void Reset()

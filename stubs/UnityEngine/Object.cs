@@ -153,15 +153,15 @@ namespace UnityEngine
             return Engine.Objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
-        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Send(this, methodName, value, true, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Upwards(this, methodName, null, false, options); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Upwards(this, methodName, value, true, options); }
+        public void SendMessage(string methodName) { Messages.Send(this, methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Send(this, methodName, value, options); }
+        public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, options); }
+        public void SendMessageUpwards(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Upwards(this, methodName, null, options); }
+        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Messages.Upwards(this, methodName, value, options); }
         public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool any = false;
-            foreach (var c in GetComponentsInChildren<Transform>()) any |= Messages.Call(c.gameObject, methodName, value, value != null);
+            foreach (var c in GetComponentsInChildren<Transform>()) any |= Messages.Call(c.gameObject, methodName, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
     }
@@ -345,7 +345,7 @@ namespace UnityEngine
         }
 
         // Calls the method on one behaviour; false when it has none.
-        internal static bool Invoke(MonoBehaviour b, string name, object value = null, bool hasValue = false)
+        internal static bool Invoke(MonoBehaviour b, string name, object value = null)
         {
             MethodInfo m = Find(b.GetType(), name);
             if (m == null) return false;
@@ -360,24 +360,24 @@ namespace UnityEngine
             return true;
         }
 
-        internal static bool Call(GameObject go, string name, object value, bool hasValue)
+        internal static bool Call(GameObject go, string name, object value)
         {
             bool any = false;
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList())
-                any |= Invoke(b, name, value, hasValue);
+                any |= Invoke(b, name, value);
             return any;
         }
 
-        internal static void Send(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+        internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
         {
-            if (!Call(go, name, value, hasValue) && options == SendMessageOptions.RequireReceiver)
+            if (!Call(go, name, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
-        internal static void Upwards(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+        internal static void Upwards(GameObject go, string name, object value, SendMessageOptions options)
         {
             bool any = false;
-            for (Transform t = go.transform; t != null; t = t.parent) any |= Call(t.gameObject, name, value, hasValue);
+            for (Transform t = go.transform; t != null; t = t.parent) any |= Call(t.gameObject, name, value);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
     }

@@ -17,11 +17,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return localRotationValue; }
-            set
-            {
-                float m = Mathf.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
-                localRotationValue = m > 1e-6f ? new Quaternion(value.x / m, value.y / m, value.z / m, value.w / m) : Quaternion.identity;
-            }
+            set { localRotationValue = Quaternion.Normalize(value); }
         }
         public Vector3 localScale { get; set; } = Vector3.one;
 
