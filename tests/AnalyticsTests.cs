@@ -17,7 +17,7 @@ public class AnalyticsTests : GameTest
     {
         typeof(Flurry).GetField("firstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true); // a new run
         PPref.Language = "Hungarian";
-        Host.Build(() => { var m = new GameObject("Music") { tag = "Music" }; m.AddComponent<AudioSource>(); m.AddComponent<Music>(); });
+        Host.Build(WorldMapTests.AddMusic);
         FlurryScene("Menu");
         Assert.Equal("YOUR_FLURRY_ANDROID_KEY_HUNGARIAN", FlurryAndroid.SessionKey);
         PPref.Language = "Italian";

@@ -9,15 +9,6 @@ public class LanguageTests : GameTest
 {
     internal static Image Img(string name) { return new GameObject(name, typeof(RectTransform)).AddComponent<Image>(); }
 
-    static void LoadingScene()
-    {
-        Host.RegisterScene("Loading", () =>
-        {
-            var m = new GameObject("Loading").AddComponent<LoadingManager>();
-            m.Inner = Img("Inner"); m.Outer = Img("Outer");
-        });
-    }
-
     [Fact]
     public void StoredLanguageLoadsAndChoosingOneStoresItAndGoesToMenu()
     {
@@ -62,7 +53,7 @@ public class LanguageTests : GameTest
         Assert.False(LanguageManager.LoadLanguage((string)null));
         Assert.Equal("ROUND", LanguageManager.GetText("ROUND"));
 
-        LoadingScene();
+        WorldMapTests.RegisterLoading();
         Text rank = null;
         Host.RegisterScene("Menu", () =>
         {

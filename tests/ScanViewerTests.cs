@@ -22,8 +22,7 @@ public class ScanViewerTests : GameTest
         Host.Build(() =>
         {
             Go("Camera").AddComponent<Camera>().tag = "MainCamera";
-            GameObject music = Go("Music"); music.tag = "Music";
-            music.AddComponent<AudioSource>(); music.AddComponent<Music>();
+            WorldMapTests.AddMusic();
             scanGo = Go("Scan");
             ti = Go("Ti");
             anim = ti.AddComponent<Animator>();
