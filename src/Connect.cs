@@ -34,7 +34,7 @@ public class Connect : MonoBehaviour {
 	}
 
 	IEnumerator doConnect(string url){
-		wpost = new WWW(url);
+		WWW wpost = new WWW(url);
 		yield return wpost;   
 		
 		if (!string.IsNullOrEmpty(wpost.error)){
