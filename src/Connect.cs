@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class Connect : MonoBehaviour {
-	private WWW wpost;
 	public float SecondsAutoCheck=10f;
 
 
