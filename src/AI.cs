@@ -125,7 +125,7 @@ public class AI : MonoBehaviour
                     {
                         Debug.Log(this.name + "-> RESET ANIMS I ESTADOS");
                         StartCoroutine(Reset());
-                        StartCoroutine(FinishDefending());
+                        StartCoroutine("FinishDefending");
                     }
 
                 }
@@ -300,8 +300,8 @@ public class AI : MonoBehaviour
                 bool cogerBola = true;
 
                 // Types 1 and 2 are replaced by a random generic attack in
-                // 1..numAnimsGenericAttacks. The local typeAttack still indexes the prepare
-                // particles and the attack sound.
+                // 1..numAnimsGenericAttacks, which also picks the prepare particles and the attack
+                // sound.
                 if (typeAttack < 3)
                 {
                     int typerdn = UnityEngine.Random.Range(1, numAnimsGenericAttacks + 1);
@@ -314,9 +314,9 @@ public class AI : MonoBehaviour
 
                 //MOSTRAMOS PARTICULAS DE PREPARAR ATAQUE NUESTRO ..........................................
                 
-                if (particlesPrepareAttack.Length>0 && particlesPrepareAttack[typeAttack - 1] != null)
+                if (particlesPrepareAttack.Length>0 && particlesPrepareAttack[this.typeAttack - 1] != null)
                 {
-                    GameObject particle = (GameObject)Instantiate(particlesPrepareAttack[typeAttack - 1], anim.gameObject.transform.position, Quaternion.LookRotation(anim.gameObject.transform.forward));
+                    GameObject particle = (GameObject)Instantiate(particlesPrepareAttack[this.typeAttack - 1], anim.gameObject.transform.position, Quaternion.LookRotation(anim.gameObject.transform.forward));
                     particle.transform.parent = anim.gameObject.transform;
                 }
 
@@ -338,7 +338,7 @@ public class AI : MonoBehaviour
                     }
                     
                     // y reproducimos el sonido correspondiente de ataque ..................   
-                    PlayAudio(1, audiosAtaques[typeAttack - 1]);
+                    PlayAudio(1, audiosAtaques[this.typeAttack - 1]);
 
                     // mostramos la particula de ataque ......................
                     StartCoroutine(ShootTimed());
@@ -359,6 +359,7 @@ public class AI : MonoBehaviour
             ResetWeapons();
             if (!isDeath)
             {
+                StopCoroutine("FinishDefending");
                 isDefending = true;
                 state = 2;
                 if (!battles3D)

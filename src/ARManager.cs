@@ -120,8 +120,9 @@ public class ARManager : MonoBehaviour
 
     void ResetScreens()
     {
-        // In 3D battles the day and night cycle is left running across screen changes.
-        if (!battles3D)
+        // In 3D battles the day and night cycle is left running across screen changes; in AR
+        // battles it stops, but for the fight screen, where StartFight has started it.
+        if (!battles3D && state != STATE_FIGHTING)
             NightDayController.Play = false;
         if (ingameScreen)
             ingameScreen.SetActive(false);

@@ -37,6 +37,7 @@ public class AnimController : MonoBehaviour
         // or Awake throws.
         _controller = GameObject.FindGameObjectWithTag("AnimController").GetComponent<CharacterAnimationsScanController>();
         _anim = GetComponent<Animator>();
+        _initPos = transform.localPosition;
     }
 
     void Update()

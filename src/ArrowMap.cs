@@ -12,10 +12,10 @@ public class ArrowMap : MonoBehaviour
     void Start()
     {
         // The arrow is removed if it was already dismissed or if the player reached the world
-        // without a card. Destroy takes effect at the end of the frame, so the tween below still
-        // gets set up.
+        // without a card, and then sets up no tween.
         if (PPref.MapArrow || PPref.ComingWorldWithNoCard){
             GameObject.Destroy(this.gameObject);
+            return;
         }
 
         _transform = GetComponent<RectTransform>();

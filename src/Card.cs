@@ -32,9 +32,9 @@ public class Card
 
     public void setBoost(int boost)
     {
-        // The saved value is reloaded first. The total is capped at 10, and it ends as 0 if the
-        // result minus the increment is 0 or less. Example: saved 3 plus 4 gives 7.
-        this.boost = PlayerPrefs.GetInt(nombre, boost);
+        // The saved value (0 if none) is reloaded first. The total is capped at 10 and floored at
+        // 0. Example: saved 3 plus 4 gives 7.
+        this.boost = PlayerPrefs.GetInt(nombre, 0);
         if (this.boost + boost < 10)
         {
             this.boost += boost;
@@ -44,7 +44,7 @@ public class Card
             this.boost = 10;
         }
 
-        if (this.boost - boost <= 0)
+        if (this.boost <= 0)
         {
             this.boost = 0;
         }

@@ -38,9 +38,12 @@ public class Connect : MonoBehaviour {
 		
 		if (!string.IsNullOrEmpty(wpost.error)){
 			print ("There was an error posting the high score: " + wpost.error);
+			wpost.Dispose();
+			yield break;
 		}
 
 		JSONObject json = new JSONObject(wpost.text);
+		wpost.Dispose();
 		Debug.Log("RESPONSE: "+json[0]["ac"].str);
 
 		if(json[0]["ac"].str=="1"){

@@ -630,7 +630,7 @@ public class Fighter : MonoBehaviour {
                 }
             }
 
-            score += 1000;
+            Common.addScore(1000);
         }
     }
 

@@ -14,6 +14,9 @@ public class GlowingMaterialChanger : MonoBehaviour
 
     void NightMaterialChange()
     {
+        if (!Character.Selected.NightModeUnlocked)
+            return;
+
         print("NIGHT MATERIAL");
         // The flag keeps repeated night events from setting the materials again.
         if (_nightMaterial)

@@ -20,6 +20,8 @@ public class NightDayController : MonoBehaviour {
 	public static bool Play;
 
 	public void NightMode(){
+		if(!Character.Selected.NightModeUnlocked)
+			return;
 		Debug.Log("NAME: " + this.gameObject.name);
 		NightButton.image.sprite = NightActivated;
 		DayButton.image.sprite = DayDesactivated;

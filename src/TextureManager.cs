@@ -23,7 +23,7 @@ public class TextureManager : MonoBehaviour
         // index must be valid for materials and, for later night switches, for NightMaterial.
         foreach (SkinnedMeshRenderer part in parts)
         {
-            part.material = materials[index];
+            part.material = _nightMaterial ? NightMaterial[index] : materials[index];
         }
     }
 

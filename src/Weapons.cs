@@ -20,6 +20,8 @@ public class Weapons : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+		if(parents.Length==0)
+			return;
 		// The weapon is swapped halfway into the draw animation and at 70% of the sheathe
 		// animation. During the attack state itself the visibility is left unchanged.
 		if(anim.GetCurrentAnimatorStateInfo(0).nameHash==Animator.StringToHash("Layer1.ataqueBrutal"))

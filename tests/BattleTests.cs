@@ -16,7 +16,7 @@ public class BattleTests : GameTest
     // Battles3d for the hero at a map position; after the first frame both fighters stand on their anchors.
     void Load(int mapPosition, string hero = "Ti")
     {
-        Random.InitState(7);
+        Random.InitState(8);
         Battles3dScene.Register();
         Character.Select(hero);
         Character.Selected.MapPosition = mapPosition;
@@ -65,7 +65,7 @@ public class BattleTests : GameTest
         Assert.True(ui.p2life.fillAmount <= 0);
         Assert.Equal("" + p1.life, ui.p1Actios.text);
         Assert.Equal("0", ui.p2Actios.text);
-        int expected = 600 - int.Parse(f.ttimer.text.Substring(3)) + 100 * (p1.getNumAttacks() - p1.getHits());
+        int expected = 1000 + 600 - int.Parse(f.ttimer.text.Substring(3)) + 100 * (p1.getNumAttacks() - p1.getHits());
         Assert.InRange(Common.getScore(), expected - 1, expected);
         Assert.Equal(3, PPref.StarsWon);
         Assert.Equal(1, PPref.WonBattles);
@@ -163,6 +163,12 @@ public class BattleTests : GameTest
         Frames(2f);
         Assert.Equal(24 - 3, p1.life);
         Assert.Equal(23 - 1, p2.life);
+        // A new defense is not ended by the timers of the one before.
+        arm.Defense();
+        Frames(3.5f);
+        arm.Defense();
+        Frames(1f);
+        Assert.True(p1.isDefending);
         Assert.Empty(Host.Exceptions);
     }
 

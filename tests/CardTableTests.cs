@@ -10,7 +10,9 @@ public class CardTableTests : GameTest
     public void TeamMenuShowsDefencePlusBoostAndEnablesUnblockedCards()
     {
         var db = new DBCards();
-        for (int i = 0; i < 3; i++) db.LoadBuenosCardByName("Ac").setBoost(4);
+        db.LoadBuenosCardByName("Ac").setBoost(4);
+        Assert.Equal(4, db.LoadBuenosCardByName("Ac").getBoost()); // grows from no boost, once
+        for (int i = 0; i < 2; i++) db.LoadBuenosCardByName("Ac").setBoost(4);
         db.LoadBuenosCardByName("Ti2").setBlock(1);
         db.LoadBuenosCardByName("Mel").setPosInWorld(3);
 

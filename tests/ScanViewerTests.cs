@@ -24,7 +24,7 @@ public class ScanViewerTests : GameTest
             Go("Camera").AddComponent<Camera>().tag = "MainCamera";
             WorldMapTests.AddMusic();
             scanGo = Go("Scan");
-            ti = Go("Ti");
+            ti = Go("Ti"); ti.transform.localPosition = new Vector3(1, 0, 0);
             anim = ti.AddComponent<Animator>();
             anim.runtimeAnimatorController = new RuntimeAnimatorController()
                 .AddState("Layer1.idle", 1, true, null, "Idle")
@@ -84,7 +84,7 @@ public class ScanViewerTests : GameTest
         scan.DisableButtons();
         Frames(1.6f);
         Assert.True(In("idle"));
-        Assert.Equal(0f, ti.transform.localPosition.x, 2);
+        Assert.Equal(1f, ti.transform.localPosition.x, 2); // back where it stood
         Assert.True(ButtonsOn && !bladeMesh.enabled);
         Assert.True(!shown.activeSelf && hidden.activeSelf && !drawn.activeSelf && sheathed.activeSelf);
 

@@ -10,6 +10,7 @@ namespace Vuforia
     public class ManageVuforia : MonoBehaviour
     {
         private bool mDataSetsLoaded;
+        private bool mCopyingDataSets;
 
         private string[] mDataSetNames =
           {
@@ -36,9 +37,9 @@ namespace Vuforia
         private void Update()
         {
             // Polled every frame until the tracker exists, because data sets can only be created
-            // once it does.
+            // once it does, and until the data sets are copied.
             var _objectTracker = TrackerManager.Instance.GetTracker<ObjectTracker>();
-            if (_objectTracker == null) return;
+            if (_objectTracker == null || mCopyingDataSets) return;
             if (!mDataSetsLoaded)
             {
                 var path = Application.persistentDataPath + "/QCAR/";
@@ -59,6 +60,7 @@ namespace Vuforia
         /// </summary>
         protected IEnumerator GetDatasets()
         {
+            mCopyingDataSets = true;
             string[] filesInOBB =
             {
             "QCAR/Q2ChecaSlovakia.dat",
@@ -88,9 +90,11 @@ namespace Vuforia
 
                 Debug.Log("Success!!!!! " + Application.persistentDataPath + "/" + filename);
                 File.WriteAllBytes(Application.persistentDataPath + "/" + filename, www.bytes);
+                www.Dispose();
 
                 yield return new WaitForEndOfFrame();
             }
+            mCopyingDataSets = false;
         }
     }
 }
