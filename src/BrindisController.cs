@@ -31,7 +31,7 @@ public class BrindisController : MonoBehaviour {
 	void Start () {
 		Goto.LevelDestination = PPref.BrindisFromScanCharacterScene ? "ScanCard" : "Battles";
 		// Unlocked(i) changes Character.Selected as a side effect. The current selection is saved
-		// here and restored in Close.
+		// here and restored in Close and in OnDestroy.
 		_previousCharacterSelected = Character.Selected.Name;
 
         // BlackFrames must follow the SelectCharacter order: MEL, AC, TI, TI2, AC2, MEL2.
@@ -154,10 +154,10 @@ public class BrindisController : MonoBehaviour {
             if (Unlocked(i))
             {
                 BlackFrames[i].SetActive(false);
+                if (!_unlocked)
+                    StartCoroutine(Close(2f));
                 _unlocked = true;
                 PPref.BrindisUsed = true;
-
-                StartCoroutine(Close(2f));
             }
         }
     }
@@ -171,6 +171,14 @@ public class BrindisController : MonoBehaviour {
         yield return new WaitForSeconds(timeToClose);
 		Character.Select(_previousCharacterSelected);
 		LoadLevel.Load(PPref.BrindisFromScanCharacterScene ? "PrireraTeam" : "Battles");
+    }
+
+    /// <summary>
+    /// Leaving without Confirm, by GoTo or the back button, restores the earlier selection too.
+    /// </summary>
+    void OnDestroy()
+    {
+        Character.Select(_previousCharacterSelected);
     }
 
     /// <summary>

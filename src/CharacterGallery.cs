@@ -77,7 +77,8 @@ public class CharacterGallery : MonoBehaviour {
         // raises it to the full value. The flag is cleared so this plays only once.
         if(PPref.ComingFromBottleScan)
         {
-            Actios.text = ((Character.Selected.Actios - 5) + " " + LanguageManager.GetText("actios")).ToUpper();
+            if (Actios != null)
+                Actios.text = ((Character.Selected.Actios - 5) + " " + LanguageManager.GetText("actios")).ToUpper();
 
             // 0 to 50 maps onto 0 to 1. For Actios 40, the bar first goes to 0.7 (35) and then to
             // 0.8.
@@ -162,7 +163,8 @@ public class CharacterGallery : MonoBehaviour {
     {
         yield return new WaitForSeconds(1f);
 
-        StartCoroutine(Actios.GetComponent<NumberCountTween>().PlayTween());
+        if (Actios != null)
+            StartCoroutine(Actios.GetComponent<NumberCountTween>().PlayTween());
 
         DOTween.To(() => ActiosBar.fillAmount,
                  value => ActiosBar.fillAmount = value,

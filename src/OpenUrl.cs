@@ -59,7 +59,7 @@ public class OpenUrl : MonoBehaviour {
 	}
 
 	public void OpenAppUrl(){
-		// This always opens the Android link, whatever the platform.
-		Application.OpenURL(PPref.AndroidLink);
+		// iOS devices open the iOS link, every other platform the Android link.
+		Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? PPref.IosLink : PPref.AndroidLink);
 	}
 }

@@ -24,13 +24,13 @@ public class ProgressiveBarTween : MonoBehaviour {
         if (!CustomPercentage)
         {
             // The target is the fillAmount set in the editor, read before the first tween update
-            // resets it to 0; duration is always 3 seconds, not TimeToTween.
-            DOTween.To(() => 0, (value) => _bar.fillAmount = value, _bar.fillAmount, 3).SetEase(Ease.InOutBack);
+            // resets it to 0, over TimeToTween seconds.
+            DOTween.To(() => 0, (value) => _bar.fillAmount = value, _bar.fillAmount, TimeToTween).SetEase(Ease.InOutBack);
         }
         else
         {
             // Percentage is in 0 to 100, so 75 gives a fill of 0.75.
-            DOTween.To(() => 0, (value) => _bar.fillAmount = value, (Percentage/100), 3).SetEase(Ease.InOutBack);
+            DOTween.To(() => 0, (value) => _bar.fillAmount = value, (Percentage/100), TimeToTween).SetEase(Ease.InOutBack);
         }
     }
 }

@@ -27,11 +27,10 @@ public class RandomNumbers : MonoBehaviour
         if (Finite)
         {
             StartCoroutine(FinishAnimation());
-            // Both tweens write through the same callback into ChangeSpeedMax, each sampling from
-            // its own start value and both ending at 1, so the interval between changes grows
-            // toward 1 second.
+            // One tween raises ChangeSpeedMax and the other ChangeSpeedMin, both ending at 1, so
+            // the interval between changes grows toward 1 second.
             iTween.ValueTo(gameObject, iTween.Hash("from", ChangeSpeedMax, "to", 1, "time", TimeToFinish, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype", iTween.EaseType.easeInSine));
-            iTween.ValueTo(gameObject, iTween.Hash("from", ChangeSpeedMin, "to", 1, "time", TimeToFinish, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBack", "easetype", iTween.EaseType.easeInSine));
+            iTween.ValueTo(gameObject, iTween.Hash("from", ChangeSpeedMin, "to", 1, "time", TimeToFinish, "onupdatetarget", gameObject, "onupdate", "tweenOnUpdateCallBackMin", "easetype", iTween.EaseType.easeInSine));
         }
  
 
@@ -71,6 +70,10 @@ public class RandomNumbers : MonoBehaviour
     void tweenOnUpdateCallBack(float newValue)
     {
         ChangeSpeedMax = newValue ;
+    }
+    void tweenOnUpdateCallBackMin(float newValue)
+    {
+        ChangeSpeedMin = newValue;
     }
 
 

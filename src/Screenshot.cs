@@ -120,7 +120,8 @@ public class Screenshot : MonoBehaviour {
 			camera.targetTexture = null;
 			RenderTexture.active = null;
 			Destroy(rt);
-			byte[] bytes = screenShot.EncodeToPNG();
+			byte[] bytes = screenShot.EncodeToJPG();
+			Destroy(screenShot);
 			string filename = ScreenShotName(resWidth, resHeight);
 			Directory.CreateDirectory(Path.GetDirectoryName(filename));
 			File.WriteAllBytes(filename, bytes);

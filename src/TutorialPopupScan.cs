@@ -9,10 +9,11 @@ public class TutorialPopupScan : MonoBehaviour {
 	public GameObject Popup;
 
 	/// <summary>
-	/// B is kept non-interactable while the popup is open.
+	/// B is kept non-interactable while the popup is open. A hide still pending is dropped.
 	/// </summary>
 	public void Show()
 	{
+		StopAllCoroutines();
 		B.interactable = false;
 		Popup.SetActive(true);
 	}

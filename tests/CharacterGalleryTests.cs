@@ -7,16 +7,15 @@ using static WorldMapTests;
 // Job 11: the hero gallery scene, and the gallery buttons with their locked-text popup.
 public class CharacterGalleryTests : GameTest
 {
-    [Fact]
-    public void GalleryShowsTheHeroAndCountsUpByFiveAfterABottleScan()
+    // A bottle scan's ComingFromBottleScanFalse runs first, then the gallery scene is built for Ti powered.
+    static CharacterGallery Gallery(bool withActiosText)
     {
         PPref.Language = "Italian";
         Character.Select("ti");
         Character.Selected.Powered = true;
         Host.Build(() => new GameObject("Bottle").AddComponent<ComingFromBottleScanFalse>().ComingFromBottleScan = true);
         Frames(0.1f);
-        var clip = new AudioClip { name = "ti-it", length = 60 };
-        var g = Host.Build(() =>
+        return Host.Build(() =>
         {
             AddMusic();
             new GameObject("Language").AddComponent<LanguageController>();
@@ -24,13 +23,21 @@ public class CharacterGalleryTests : GameTest
             gallery.CharacterImage = UI<Image>();
             gallery.CharacterImages = new[] { new Sprite(), new Sprite(), new Sprite() };
             gallery.Positions = Enumerable.Range(0, 3).Select(i => new CharacterGallery.CharactersPositions { Move = true, Position = new Vector2(10 * i, 20) }).ToArray();
-            gallery.CharacterName = UI<Text>(); gallery.CharacterText = UI<Text>(); gallery.Actios = UI<Text>();
-            gallery.Actios.gameObject.AddComponent<NumberCountTween>();
+            gallery.CharacterName = UI<Text>(); gallery.CharacterText = UI<Text>();
+            if (withActiosText)
+                (gallery.Actios = UI<Text>()).gameObject.AddComponent<NumberCountTween>();
             gallery.ActiosBar = UI<Image>(); gallery.AudioImage = UI<Image>();
             gallery.AudioOn = new Sprite(); gallery.AudioOff = new Sprite();
-            gallery.LocomotionsLanguage = new CharacterGallery.LocomotionsLanguages { Italian = new[] { null, null, clip } };
+            gallery.LocomotionsLanguage = new CharacterGallery.LocomotionsLanguages { Italian = new[] { null, null, new AudioClip { name = "ti-it", length = 60 } } };
             return gallery;
         });
+    }
+
+    [Fact]
+    public void GalleryShowsTheHeroAndCountsUpByFiveAfterABottleScan()
+    {
+        var g = Gallery(true);
+        var clip = g.LocomotionsLanguage.Italian[2];
         var voice = g.GetComponent<AudioSource>();
         Frames(0.5f);
         Assert.Same(g.CharacterImages[2], g.CharacterImage.sprite);
@@ -47,6 +54,16 @@ public class CharacterGalleryTests : GameTest
         Frames(12);
         Assert.True(g.Actios.text == "35 punti actios" && !PPref.ComingFromBottleScan);
         Assert.Equal(0.7f, g.ActiosBar.fillAmount, 3);
+    }
+
+    [Fact]
+    public void AGalleryWithNoActiosTextStillFillsTheBarAfterABottleScan()
+    {
+        var g = Gallery(false);
+        Frames(5);
+        Assert.Empty(Host.Exceptions);
+        Assert.Equal(0.7f, g.ActiosBar.fillAmount, 3);
+        Assert.False(PPref.ComingFromBottleScan);
     }
 
     [Fact]

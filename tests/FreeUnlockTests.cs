@@ -58,6 +58,7 @@ public class FreeUnlockTests : GameTest
         Frames(2);
         Assert.Equal("mel2", Character.Selected.Name);
         Assert.Equal(new[] { "Loading", "PrireraTeam" }, Host.LoadedLevels);
+        Assert.Single(Debug.Logs, l => l.message.Contains("LEVEL TO LOAD"));
     }
 
     [Fact]
@@ -76,5 +77,18 @@ public class FreeUnlockTests : GameTest
         Assert.Equal("mel", PPref.BrindisCharacter);
         Frames(4);
         Assert.Equal(("ti", "Battles"), (Character.Selected.Name, Application.loadedLevelName));
+    }
+
+    [Fact]
+    public void LeavingWithoutConfirmRestoresTheSelection()
+    {
+        Character.Select("ac");
+        var b = Brindis(false);
+        Frames(0.1f);
+        b.FrameChanger(0);
+        b.Goto.LevelToLoad();
+        Frames(2);
+        Assert.Equal(("ac", "Tutorial"), (Character.Selected.Name, Application.loadedLevelName));
+        Assert.False(Character.MEL.Unlocked || PPref.BrindisUsed);
     }
 }

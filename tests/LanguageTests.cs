@@ -146,6 +146,9 @@ public class LanguageTests : GameTest
             Assert.Equal(italian ? "itms://it" : "", PPref.IosLink);
             url.GetComponent<OpenUrl>().OpenAppUrl();
             Assert.Equal(italian ? "market://it" : "", Host.OpenedUrls[0]);
+            Host.SetPlatform(RuntimePlatform.IPhonePlayer);
+            url.GetComponent<OpenUrl>().OpenAppUrl();
+            Assert.Equal(italian ? "itms://it" : "", Host.OpenedUrls[1]);
             Assert.Empty(Host.Exceptions);
         }
     }

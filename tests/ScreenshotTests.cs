@@ -8,10 +8,10 @@ using K = UnityEngine.KeyCode;
 public class ScreenshotTests : GameTest
 {
     static void Key(K k) { Host.PressKey(k); Host.Step(); }
-    static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
+    static int BigEndian(byte[] b, int at) { return b[at] << 8 | b[at + 1]; }
 
     [Fact]
-    public void KeysStepResolutionAndShotWritesPngNamedForScene()
+    public void KeysStepResolutionAndShotWritesJpegNamedForScene()
     {
         PPref.Language = "Italian";
         Host.SetScreen(800, 600, 96, new Resolution { width = 1024, height = 768 }, new Resolution { width = 640, height = 480 });
@@ -39,10 +39,12 @@ public class ScreenshotTests : GameTest
         shot.TakeHiResShot(); Host.Step();
         foreach (var (res, w, h) in new[] { ("Iphone4", 640, 960), ("Iphone5", 1136, 640) })
         {
-            byte[] png = File.ReadAllBytes(Application.dataPath + "/screenshots/Italian/" + res + "/1-Menu.jpg");
-            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png[..8]);
-            Assert.Equal("IHDR", System.Text.Encoding.ASCII.GetString(png, 12, 4));
-            Assert.Equal((w, h), (BigEndian(png, 16), BigEndian(png, 20)));
+            byte[] jpg = File.ReadAllBytes(Application.dataPath + "/screenshots/Italian/" + res + "/1-Menu.jpg");
+            Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpg[..2]);
+            // The baseline frame header holds the height, then the width.
+            int frame = System.Array.FindIndex(jpg, 2, i => i == 0xC0) - 1;
+            Assert.Equal(0xFF, jpg[frame]);
+            Assert.Equal((w, h), (BigEndian(jpg, frame + 7), BigEndian(jpg, frame + 5)));
         }
         Assert.Empty(Host.Exceptions);
     }

@@ -100,7 +100,7 @@ public class TweenEffectsTests : GameTest
         Near(.4f, s[45][0]); Near(.8f, s[90][0], 0); Near(.25f, s[45][1]); Near(.5f, s[90][1], 0);
         Assert.InRange(s[(int)(time * 15)][2], to * .3f, to * .7f); Near(to, s[(int)MathF.Round(time * 30)][2], .03f);
         Near(.8f, s[9][3], .02f); Near(.6f, s[90][3], 0); Assert.Equal("60", life.LifeText.text);
-        Near(.29f, s[44][4], .02f); Near(1, s[90][4], 0);
+        Near(.33f, s[44][4], .02f); Near(1, s[90][4], 0);
         Assert.Matches("^[0-9]{14}$", texts[0]);
         Assert.True(texts.Take(30).Distinct().Count() > 5);
         Assert.Single(texts.Skip(125).Distinct());

@@ -1,5 +1,5 @@
 // The host's part of the Unity stand-in: what the Unity editor and player do around the scripts.
-// It registers scene builders and Resources prefabs, sets the data folders and the screen, presses keys,
+// It registers scene builders and Resources prefabs, sets the data folders, the screen and the platform, presses keys,
 // sends pointer-downs, and steps frames (Update, coroutines, LateUpdate, physics, end of frame, destroys,
 // a pending scene load).
 using System;
@@ -36,6 +36,7 @@ namespace UnityEngine
             Application.loadedLevelName = "";
             Input.EndFrame();
             SetScreen(1280, 720, 96);
+            SetPlatform(RuntimePlatform.LinuxPlayer);
             SetDataFolders(persistentDataPath ?? Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N")), null);
         }
 
@@ -54,6 +55,9 @@ namespace UnityEngine
             Screen.width = width; Screen.height = height; Screen.dpi = dpi;
             Screen.resolutions = resolutions.Length > 0 ? resolutions : new[] { Screen.currentResolution };
         }
+
+        // The device the game runs on, as Application.platform reports it.
+        public static void SetPlatform(RuntimePlatform platform) { Application.platform = platform; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         internal static Action SceneBuilder(string name) { scenes.TryGetValue(name, out Action a); return a; }

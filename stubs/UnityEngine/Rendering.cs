@@ -1,9 +1,10 @@
 // Plain renderer stand-in: Camera (main camera, viewport mappings, Render fills its target with the background
-// colour and draws nothing else), RenderTexture, Texture2D pixels and a real PNG encoder.
+// colour and draws nothing else), RenderTexture, Texture2D pixels and a real JPEG encoder (JpegLibrary's).
 using System;
-using System.IO;
-using System.IO.Compression;
+using System.Buffers;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using JpegLibrary;
 
 namespace UnityEngine
 {
@@ -85,52 +86,46 @@ namespace UnityEngine
                 }
         }
 
-        public byte[] EncodeToPNG()
+        // JPEG at Unity's default quality of 75; JpegLibrary encodes the pixels as YCbCr, top row first.
+        public byte[] EncodeToJPG(int quality = 75)
         {
-            var raw = new MemoryStream();
-            for (int y = height - 1; y >= 0; y--)
-            {
-                raw.WriteByte(0);
-                for (int x = 0; x < width; x++)
-                {
-                    Color c = pixels[y * width + x];
-                    raw.WriteByte(Byte(c.r)); raw.WriteByte(Byte(c.g)); raw.WriteByte(Byte(c.b));
-                }
-            }
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            var header = new byte[13];
-            BigEndian(header, 0, (uint)width); BigEndian(header, 4, (uint)height);
-            header[8] = 8; header[9] = 2;
-            Chunk(png, "IHDR", header);
-            var z = new MemoryStream();
-            using (var zs = new ZLibStream(z, CompressionLevel.Fastest, true)) raw.WriteTo(zs);
-            Chunk(png, "IDAT", z.ToArray());
-            Chunk(png, "IEND", new byte[0]);
-            return png.ToArray();
+            var encoder = new JpegEncoder();
+            encoder.SetQuantizationTable(JpegStandardQuantizationTable.ScaleByQuality(JpegStandardQuantizationTable.GetLuminanceTable(JpegElementPrecision.Precision8Bit, 0), quality));
+            encoder.SetQuantizationTable(JpegStandardQuantizationTable.ScaleByQuality(JpegStandardQuantizationTable.GetChrominanceTable(JpegElementPrecision.Precision8Bit, 1), quality));
+            encoder.SetHuffmanTable(true, 0, JpegStandardHuffmanEncodingTable.GetLuminanceDCTable());
+            encoder.SetHuffmanTable(false, 0, JpegStandardHuffmanEncodingTable.GetLuminanceACTable());
+            encoder.SetHuffmanTable(true, 1, JpegStandardHuffmanEncodingTable.GetChrominanceDCTable());
+            encoder.SetHuffmanTable(false, 1, JpegStandardHuffmanEncodingTable.GetChrominanceACTable());
+            encoder.AddComponent(1, 0, 0, 0, 1, 1);
+            encoder.AddComponent(2, 1, 1, 1, 1, 1);
+            encoder.AddComponent(3, 1, 1, 1, 1, 1);
+            encoder.SetInputReader(new Blocks(this));
+            var output = new ArrayBufferWriter<byte>();
+            encoder.SetOutput(output);
+            encoder.Encode();
+            return output.WrittenSpan.ToArray();
         }
 
-        static byte Byte(float f) { return (byte)Mathf.Clamp(f * 255f + 0.5f, 0, 255); }
-        static void BigEndian(byte[] b, int at, uint v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
-
-        static uint Crc(byte[] data)
+        // 8x8 blocks of Y, Cb or Cr; past the right and bottom edges the last column and row repeat.
+        sealed class Blocks : JpegBlockInputReader
         {
-            uint c = 0xFFFFFFFF;
-            foreach (byte d in data)
+            readonly Texture2D texture;
+            public Blocks(Texture2D texture) { this.texture = texture; }
+            public override int Width { get { return texture.width; } }
+            public override int Height { get { return texture.height; } }
+
+            public override void ReadBlock(ref short block, int component, int x, int y)
             {
-                c ^= d;
-                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+                for (int j = 0; j < 8; j++)
+                    for (int i = 0; i < 8; i++)
+                    {
+                        Color c = texture.GetPixel(Math.Min(x + i, Width - 1), Height - 1 - Math.Min(y + j, Height - 1));
+                        float r = c.r * 255f, g = c.g * 255f, b = c.b * 255f;
+                        float v = component == 0 ? .299f * r + .587f * g + .114f * b
+                            : component == 1 ? 128 - .168736f * r - .331264f * g + .5f * b : 128 + .5f * r - .418688f * g - .081312f * b;
+                        Unsafe.Add(ref block, j * 8 + i) = (short)Mathf.Clamp(v + .5f, 0, 255);
+                    }
             }
-            return ~c;
-        }
-
-        static void Chunk(Stream s, string type, byte[] data)
-        {
-            var b = new byte[4];
-            BigEndian(b, 0, (uint)data.Length); s.Write(b);
-            byte[] body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            s.Write(body);
-            BigEndian(b, 0, Crc(body)); s.Write(b);
         }
     }
 }

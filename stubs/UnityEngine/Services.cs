@@ -149,7 +149,7 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; }
         public static string dataPath { get; internal set; }
         public static string streamingAssetsPath { get; internal set; }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.LinuxPlayer;
         public static bool isEditor { get { return false; } }
 
         public static void LoadLevel(string name) { Engine.pendingLevel = name; }
