@@ -304,8 +304,7 @@ public class AI : MonoBehaviour
                 // sound.
                 if (typeAttack < 3)
                 {
-                    int typerdn = UnityEngine.Random.Range(1, numAnimsGenericAttacks + 1);
-                    this.typeAttack = typerdn;
+                    this.typeAttack = UnityEngine.Random.Range(1, numAnimsGenericAttacks + 1);
                 }
                 else
                 {

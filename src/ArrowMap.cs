@@ -23,7 +23,7 @@ public class ArrowMap : MonoBehaviour
 
         // Loops forever: a 0.3 s pause, a bounce 50 units to the right, then an ease back to the
         // starting x.
-        Sequence tween = (Sequence) DOTween.Sequence()
+        DOTween.Sequence()
                    .Append(DOTween.To(() => _transform.anchoredPosition,
                                  value =>
                                  {

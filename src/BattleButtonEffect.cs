@@ -13,7 +13,7 @@ public class BattleButtonEffect : MonoBehaviour
         _initScale = _transform.localScale;
         // Loops forever: a 0.3 s pause, a bounce to scale (1,1), then an ease back to the starting
         // scale. The z value is animated toward 0.
-        Sequence tween = (Sequence) DOTween.Sequence()
+        DOTween.Sequence()
                    .Append(DOTween.To(() => _transform.localScale,
                                  value =>
                                  {

@@ -16,7 +16,7 @@ public class DiferentAspectRatioFix : MonoBehaviour
     {
         // Width over height: 1920x1080 gives 1.78 (A169), 1440x960 gives 1.5 (A32), 1024x768 gives
         // 1.33 (A43).
-        var aspect = (float)Screen.width / (float)Screen.height;
+        var aspect = (float)Screen.width / Screen.height;
 
         if (aspect >= 1.7f)
         {

@@ -252,7 +252,6 @@ public class Fighter : MonoBehaviour {
         yield return new WaitForSeconds(7f);
         Debug.Log("YA PUEDES VOLVER ATACAR!!!");
         this.bAtaqueB.enabled = true;
-        Image BotoI = this.bAtaqueB.GetComponent<Image>();
     }
 
     private void EndFight() {

@@ -20,8 +20,6 @@ public class Flurry : MonoBehaviour {
 
             #region KEYS
 
-            string key = "x";
-
             if (PPref.Language == PPref.Languages.Czech.ToString())
             {
                 ios_key = "YOUR_FLURRY_IOS_KEY_CZECH";
@@ -52,10 +50,7 @@ public class Flurry : MonoBehaviour {
             #endregion
 
             // Only the Android key is used; for a language not listed it stays null.
-            key = android_key;
-
-
-            FlurryAndroid.onStartSession(key, true, true);
+            FlurryAndroid.onStartSession(android_key, true, true);
             firstTime = false;
             print("FLURRY init - LOCALATION: " + PPref.Localation + " LANGUAGE: " + PPref.Language + " IS GERMANY, IS VERSION AUSTRIA: " + PPref.AustriaVersion);
         }

@@ -87,8 +87,7 @@ public class RandomNumbers : MonoBehaviour
     public char GetLetter()
     {
         int rnd = UnityEngine.Random.Range(0, 26);
-        char let = (char) ('a' + rnd);
-        return let;
+        return (char) ('a' + rnd);
     }
 
     /// <summary>
@@ -101,8 +100,7 @@ public class RandomNumbers : MonoBehaviour
         if (num == 0)
         {
             int rnd = UnityEngine.Random.Range(0,10);
-                char let = (char) ('0' + rnd);
-            return let;
+            return (char) ('0' + rnd);
         }
 
             

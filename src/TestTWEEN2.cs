@@ -14,7 +14,6 @@ public class testTween2 : MonoBehaviour {
     {
 
         Image BotoI = Boto.GetComponent<Image>();
-        Color Initial = BotoI.color;
 
 
 

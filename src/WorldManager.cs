@@ -121,7 +121,7 @@ public class WorldManager : MonoBehaviour
         InitialUpdate();
         MultipleCharacters();
 
-        _aspect = (float)(Screen.width) / (float)(Screen.height);
+        _aspect = (float)Screen.width / Screen.height;
 
         // Sets the rightmost map scroll position for the screen's aspect ratio. The checks run in
         // ascending order, so the last threshold passed wins. Example: a 1920x1080 screen has
