@@ -580,7 +580,7 @@ public class AI : MonoBehaviour
             if (state == 0)
             {
                 // Range up to 200, so randTimed falls between 3.00 and 4.99 s before the attack.
-                int rdn = UnityEngine.Random.Range(0, STATE_MOVING);
+                int rdn = UnityEngine.Random.Range(0, 200);
                 float randTimed = 3.0f + rdn / 100f;
                 int rdn2 = UnityEngine.Random.Range(0, 100);
                 // Setting state 100 at once stops this branch from firing again on the next frame.

@@ -41,9 +41,7 @@ public class DBCards : Object
 	
 	public Card LoadBuenosCardByName(string name)
 	{
-	    // The bound of 6 must match the six cards added above. A mismatch either skips cards or
-	    // indexes out of range.
-	    for (int i = 0; i < 6; i++)
+	    for (int i = 0; i < buenos_cartas.Count; i++)
 	    {
 	        if (buenos_cartas[i].nombre == name)
 	        {
@@ -56,9 +54,8 @@ public class DBCards : Object
 	
 	public Card LoadMalosCardByName(string name)
 	{
-        // The bound of 9 must equal the villain count above. A name that is not found returns
-        // null.
-        for (int i = 0; i < 9; i++)
+        // A name that is not found returns null.
+        for (int i = 0; i < malos_cartas.Count; i++)
 		{
             if (malos_cartas[i].nombre == name)
 			{

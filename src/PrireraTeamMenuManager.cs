@@ -12,12 +12,12 @@ public class PrireraTeamMenuManager : MonoBehaviour
     void Start()
     {
         db = new DBCards();
-        // Assumes the card exists and the database holds at least six entries.
+        // Assumes the card exists and butChrs holds a button for every hero card.
         Card yofilachis = db.LoadBuenosCardByName("Ac");
 
         tActimeter.text = string.Empty + (yofilachis.defensa + yofilachis.getBoost());
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < db.buenos_cartas.Count; i++)
         {
             Debug.Log(db.buenos_cartas[i].getBlock());
             // A block value of 0 unlocks the button; others keep their scene setting.

@@ -230,7 +230,7 @@ public class WorldManager : MonoBehaviour
         // Spreads out tokens that share a stop. The first token found at a stop stays put, and
         // each later one moves right by 30 times the number already counted there. Example: three
         // tokens at stop 4 end up at +0, +30 and +60.
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < _values.Count; i++)
         {
             // A stop seen for the first time starts its count at 0. The increment below then makes
             // it 1, so the next token at that stop gets a 30 px shift.
@@ -300,7 +300,7 @@ public class WorldManager : MonoBehaviour
         if (PPref.MobileVersion)
             offset = 150;
 
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < _values.Count; i++)
         {
             // Selects every character on the same stop as characterID, including characterID
             // itself, in index order. index counts how many have been seen so far.
@@ -467,7 +467,7 @@ public class WorldManager : MonoBehaviour
         // The outer loop visits every stop, and index restarts at 0 for each stop.
         for (int i = 0; i < Positions.Length; i++)
         {
-            for(int j = 0; j < 6; j ++)
+            for(int j = 0; j < _values.Count; j ++)
             {
                 if(_values[j] == i)
                 {
