@@ -55,7 +55,7 @@ public class BrindisController : MonoBehaviour {
         LoadCharacterInfo(frameNumber);
     }
 
-    void LoadCharacterInfo(int val)
+    void LoadCharacterInfo(int frameNumber)
     {
         if (CharacterImage.enabled == false)
         {
@@ -69,8 +69,8 @@ public class BrindisController : MonoBehaviour {
 
 
         // Done can be pressed only for a character that is still locked. Unlocked also selects
-        // val, so the lines below read that character.
-        if (!Unlocked(val))
+        // frameNumber, so the lines below read that character.
+        if (!Unlocked(frameNumber))
         {
             DoneButton.interactable = true;
         }else
@@ -80,11 +80,11 @@ public class BrindisController : MonoBehaviour {
 
         CharacterName.text = Character.Selected.TraducedName;
         // Indices 3 to 5 are the second forms.
-        if (val > 2)
+        if (frameNumber > 2)
             CharacterName.text += " 2";
 
         CharacterActios.text = Character.Selected.Actios + " " + LanguageManager.GetText("actios");
-        CharacterImage.sprite = CharacterImages[val];
+        CharacterImage.sprite = CharacterImages[frameNumber];
 
         // Actios 25 gives an empty bar and 45 a full one, so 35 gives 0.5. Values outside that
         // range are not clamped.

@@ -782,15 +782,15 @@ public static class Character
             {
                 // Second-form names share text with the base form. Example: "ac2" looks up "ac
                 // Name".
-                string s = Name.ToLower();
+                string baseName = Name.ToLower();
                 if (Name.Contains("2"))
                 {
-                    s = s.Split('2')[0];
+                    baseName = baseName.Split('2')[0];
                 }
 
 
 
-                return LanguageManager.GetText(s + " Name");
+                return LanguageManager.GetText(baseName + " Name");
             }
         }
 

@@ -18,9 +18,9 @@ public class Common : Object
 
     public static void addScore(int score)
     {
-        int previewScore = getScore();
+        int previousScore = getScore();
         // No upper bound, so very large totals can overflow int.
-        PlayerPrefs.SetInt("score", previewScore + score);
+        PlayerPrefs.SetInt("score", previousScore + score);
     }
 
     //Rango variables

@@ -120,21 +120,21 @@ public class LanguageManager : MonoBehaviour
             var _sr = new StringReader(_file.text);
             string _lineText;
             string _key = null;
-            string _lang;
+            string _text;
             while ((_lineText = _sr.ReadLine()) != null)
             {
                 // Splits at the first '=', so the text may itself contain '='; lines without '='
                 // are skipped.
-                var _idxComma = _lineText.IndexOf("=");
-                if (_idxComma < 0) continue;
-                _key = _lineText.Substring(0, _idxComma);
-                _lang = _lineText.Substring(_idxComma + 1, _lineText.Length - (_idxComma + 1));
-                if (_key != null && _lang != null)
+                var _idxEqual = _lineText.IndexOf("=");
+                if (_idxEqual < 0) continue;
+                _key = _lineText.Substring(0, _idxEqual);
+                _text = _lineText.Substring(_idxEqual + 1, _lineText.Length - (_idxEqual + 1));
+                if (_key != null && _text != null)
                 {
                     // Hashtable.Add throws on a duplicate key, so each key may appear only once
                     // per file.
-                    textTable.Add(_key, _lang);
-                    _lang = null;
+                    textTable.Add(_key, _text);
+                    _text = null;
                     _key = null;
                 }
             }

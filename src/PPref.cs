@@ -157,16 +157,16 @@ public static class PPref
     {
         get 
         {
-            int ran = 0;
+            int rank = 0;
             // CharactersUnlocked queries six characters on each call and may run twice per read.
-            if( CharactersUnlocked() < 3 ) return ran;
-            if( WonBattles < 49 ) return ran;
-            ran = 1;
-            if( CharactersUnlocked() < 6 ) return ran;
-            if( WonBattles < 73 ) return ran;
-            ran = 2;
-            if (WonBattles >= 97) ran = 3;
-            return ran;
+            if( CharactersUnlocked() < 3 ) return rank;
+            if( WonBattles < 49 ) return rank;
+            rank = 1;
+            if( CharactersUnlocked() < 6 ) return rank;
+            if( WonBattles < 73 ) return rank;
+            rank = 2;
+            if (WonBattles >= 97) rank = 3;
+            return rank;
         }
     }
 
@@ -176,16 +176,16 @@ public static class PPref
         {
             // Rank is 0 until at least 3 characters and 48 wins, 1 until all 6 characters and 72
             // wins, 2 until 96 wins, then 3. Both conditions of a tier must hold.
-            int ran = 0;
-            if (CharactersUnlocked() < 3) return ran;
-            if (WonBattles < 48) return ran;
-            ran = 1;
-            if (CharactersUnlocked() < 6) return ran;
-            if (WonBattles < 72) return ran;
-            ran = 2;
+            int rank = 0;
+            if (CharactersUnlocked() < 3) return rank;
+            if (WonBattles < 48) return rank;
+            rank = 1;
+            if (CharactersUnlocked() < 6) return rank;
+            if (WonBattles < 72) return rank;
+            rank = 2;
             // Only reached with all six characters unlocked, so rank 3 needs them too.
-            if (WonBattles >= 96) ran = 3;
-            return ran;
+            if (WonBattles >= 96) rank = 3;
+            return rank;
         }
     }
 

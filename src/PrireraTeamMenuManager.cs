@@ -13,9 +13,9 @@ public class PrireraTeamMenuManager : MonoBehaviour
     {
         db = new DBCards();
         // Assumes the card exists and butChrs holds a button for every hero card.
-        Card yofilachis = db.LoadBuenosCardByName("Ac");
+        Card acCard = db.LoadBuenosCardByName("Ac");
 
-        tActimeter.text = string.Empty + (yofilachis.defensa + yofilachis.getBoost());
+        tActimeter.text = string.Empty + (acCard.defensa + acCard.getBoost());
 
         for (int i = 0; i < db.buenos_cartas.Count; i++)
         {

@@ -105,8 +105,8 @@ public class Screenshot : MonoBehaviour {
 		}
 
 		
-		int resWidth = (int)GerRes().x; 
-		int resHeight = (int)GerRes().y;
+		int resWidth = (int)GetRes().x; 
+		int resHeight = (int)GetRes().y;
 		
 		takeHiResShot |= Input.GetKeyDown(KeyCode.Space);
 		if (takeHiResShot) {
@@ -130,7 +130,7 @@ public class Screenshot : MonoBehaviour {
 		}
 	}
 
-	Vector2 GerRes(){
+	Vector2 GetRes(){
 		Vector2 _res=Vector2.zero;
 		switch(Resoluion){
 			case ResolutionsEnum.Iphone4:

@@ -17,8 +17,8 @@ public class testTween2 : MonoBehaviour {
 
 
 
-        Sequence LogoSequence = DOTween.Sequence();
-        LogoSequence.Append( Boto.DOScale(Vector3.one * .9f, Duration).SetLoops(1, LoopType.Yoyo).SetEase(Ease.OutSine)).Append(DOTween.To(()=> BotoI.color, (value)=> BotoI.color = value ,  Color.red, Duration).SetEase(Ease.OutSine) );
+        Sequence BotoSequence = DOTween.Sequence();
+        BotoSequence.Append( Boto.DOScale(Vector3.one * .9f, Duration).SetLoops(1, LoopType.Yoyo).SetEase(Ease.OutSine)).Append(DOTween.To(()=> BotoI.color, (value)=> BotoI.color = value ,  Color.red, Duration).SetEase(Ease.OutSine) );
 
     }
 

@@ -234,7 +234,7 @@ public class WorldManager : MonoBehaviour
         {
             // A stop seen for the first time starts its count at 0. The increment below then makes
             // it 1, so the next token at that stop gets a 30 px shift.
-            if (!_valuesCheck.Exists(i1 => i1 == _values[i]))
+            if (!_valuesCheck.Exists(position => position == _values[i]))
             {
                 _valuesCheck.Add(_values[i]);
                 _dictionary_MapPosition_ListPosition.Add(_values[i], 0);
