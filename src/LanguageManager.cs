@@ -98,7 +98,7 @@ public class LanguageManager : MonoBehaviour
     public static bool LoadLanguage(string filename)
     {
         GetInstance();
-        if ((filename != null))
+        if (filename != null)
         {
             var _path = "Languages/" + filename;
             var _file = (TextAsset)Resources.Load(_path);
